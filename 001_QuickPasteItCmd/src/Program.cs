@@ -63,7 +63,7 @@ namespace QuickPasteItCmd
                         : QpiConfig.GetPasteBin(config.PreferredPastebin);
 
                     // Read file contents using selected encoding
-                    string fileBody = new StreamReader(file.FullName, fileEncoding).ReadToEnd();
+                    string fileBody = File.ReadAllText(file.FullName, fileEncoding ?? Encoding.UTF8);
 
                     // Send the paste to the specified bin
                     string result = bin.SubmitPaste(fileBody,

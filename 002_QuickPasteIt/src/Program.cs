@@ -33,9 +33,8 @@ namespace QuickPasteIt
                 QpiConfig config = new QpiConfig();
 
                 // Only a file that exists is accepted. When no encoding is detected, e becomes
-                // null and the file is rejected only if it has null bytes. Otherwise the null
-                // encoding reaches the StreamReader, which throws, and the catch reports it as an
-                // invalid file.
+                // null and the file is rejected only if it has null bytes. Otherwise it is read as
+                // UTF-8.
                 if (!fi.Exists || (((e = FileTools.DetectFileEncoding(fi)) == null) && FileTools.FileHasNullBytes(fi)))
                 {
                     MessageBox.Show(ERROR_MESSAGE, "QuickPasteIt", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -43,7 +42,7 @@ namespace QuickPasteIt
                 }
 
                 IPasteBin pb = QpiConfig.GetPasteBin(config.PreferredPastebin);
-                string code = (new StreamReader(fi.FullName, e)).ReadToEnd();
+                string code = File.ReadAllText(fi.FullName, e ?? Encoding.UTF8);
                 string link = pb.SubmitPaste(code, FileTools.GetPasteLangFromExtension(fi.Extension), config.Author);
 
                 // An empty link is how a failed paste is reported, so nothing is copied to the

@@ -53,7 +53,7 @@ namespace QuickPasteIt.QuickPasteItVs
                 {
                     IPasteBin  pastebin           = QpiConfig.GetPasteBin(config.PreferredPastebin);
                     // A null detected encoding falls back to UTF-8 for reading.
-                    string     fileContents       = new StreamReader(file.FullName, encoding ?? System.Text.Encoding.UTF8).ReadToEnd();
+                    string     fileContents       = File.ReadAllText(file.FullName, encoding ?? System.Text.Encoding.UTF8);
                     string     resultUrl          = pastebin.SubmitPaste(fileContents, FileTools.GetPasteLangFromExtension(file.Extension), config.Author);
                     if (resultUrl != "")
                     {
