@@ -9,6 +9,6 @@ namespace QuickPasteIt.QuickPasteItVs
     static class PkgCmdIDList
     {
         public const uint cmdidQuickPasteIt = 0x0100;
-        public const uint cmdidQuickPasteItEdtitor = 0x0100;
+        public const uint cmdidQuickPasteItEditor = 0x0100;
     };
 }

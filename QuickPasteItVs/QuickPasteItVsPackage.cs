@@ -45,7 +45,7 @@ namespace QuickPasteIt.QuickPasteItVs
 
                 // This command shares its numeric ID with the Solution Explorer one and is told
                 // apart only by its command set GUID.
-                CommandID menuCommandID2 = new CommandID(GuidList.guidQuickPasteItVsCmdSetEditor, (int)PkgCmdIDList.cmdidQuickPasteItEdtitor);
+                CommandID menuCommandID2 = new CommandID(GuidList.guidQuickPasteItVsCmdSetEditor, (int)PkgCmdIDList.cmdidQuickPasteItEditor);
                 MenuCommand menuItem2 = new MenuCommand(new EventHandler(EditorMenuItemCallback), menuCommandID2);
                 mcs.AddCommand(menuItem2);
             }

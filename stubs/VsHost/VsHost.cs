@@ -45,7 +45,7 @@ namespace VsHost
                 TextSelection selection = Fake<TextSelection>("get_Text", args.Length == 3 ? args[2] : "");
                 dte     = Fake<DTE2>("get_ActiveDocument", Fake<Document>("get_FullName", args[1],
                               "get_Selection", selection, "Object", Fake<TextDocument>("get_Selection", selection)));
-                command = new CommandID(GuidList.guidQuickPasteItVsCmdSetEditor, (int)PkgCmdIDList.cmdidQuickPasteItEdtitor);
+                command = new CommandID(GuidList.guidQuickPasteItVsCmdSetEditor, (int)PkgCmdIDList.cmdidQuickPasteItEditor);
             }
             else
             {
