@@ -8,7 +8,7 @@ using Xunit;
 namespace QuickPasteIt.Tests
 {
     /// <summary>
-    /// Jobs 1, 2, 3 and 7: qpi.exe and the config that it reads.
+    /// qpi.exe and the config that it reads.
     /// </summary>
     [Collection("sprunge")]
     public class CmdTests

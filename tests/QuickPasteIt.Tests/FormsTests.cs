@@ -5,8 +5,8 @@ using Xunit;
 namespace QuickPasteIt.Tests
 {
     /// <summary>
-    /// Job 4, QuickPasteIt.exe, and jobs 5 and 6, the Visual Studio package's commands clicked on
-    /// its host stand-in: each puts the link on the clipboard and shows it in a message box.
+    /// QuickPasteIt.exe and the Visual Studio package's commands clicked on its host stand-in: each
+    /// puts the link on the clipboard and shows it in a message box.
     /// </summary>
     [Collection("sprunge")]
     public class FormsTests
